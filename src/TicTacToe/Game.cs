@@ -78,17 +78,15 @@ namespace TicTacToe
     /// </summary>
     public int CompareTo(Mark obj)
     {
-      if(this != null) if((object)obj != null) {
-        int intermediate = this._tag;
-        int intermediate0 = obj._tag;
-        if((intermediate == intermediate0)) {
+      if(this != null) if(obj != null) {
+        if((this._tag == obj._tag)) {
           return 0;
         } else {
-          return intermediate-intermediate0;
+          return this._tag-obj._tag;
         }
       } else {
         return 1;
-      } else if((object)obj != null) {
+      } else if(obj != null) {
         return -1;
       } else {
         return 0;
@@ -102,12 +100,10 @@ namespace TicTacToe
     {
       Mark other = (Mark)obj;
       if(this != null) if(other != null) {
-        int intermediate = this._tag;
-        int intermediate0 = other._tag;
-        if((intermediate == intermediate0)) {
+        if((this._tag == other._tag)) {
           return 0;
         } else {
-          return intermediate-intermediate0;
+          return this._tag-other._tag;
         }
       } else {
         return 1;
@@ -143,16 +139,14 @@ namespace TicTacToe
     {
       bool result;
       if(this != null) {
-        Mark obj2 = obj as Mark;
-        if(obj2 != null) {
-          int tag = this._tag;
-          int tag0 = obj2._tag;
-          result = (tag == tag0);
+        Mark other = obj as Mark;
+        if(other != null) {
+          result = (this._tag == other._tag);
         } else {
           result = false;
         }
       } else {
-        result = ((object)obj == null);
+        result = (obj == null);
       }
       return result;
     }
@@ -161,14 +155,12 @@ namespace TicTacToe
       bool result;
       if(this != null) {
         if(obj != null) {
-          int tag = this._tag;
-          int tag0 = obj._tag;
-          result = (tag == tag0);
+          result = (this._tag == obj._tag);
         } else {
           result = false;
         }
       } else {
-        result = ((object)obj == null);
+        result = (obj == null);
       }
       return result;
     }
