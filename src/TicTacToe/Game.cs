@@ -206,9 +206,8 @@ namespace TicTacToe
     public static void alternateMark()
     {
       Mark current = mark;
-      Mark markO = Mark.O;
       Mark next;
-      if(current.Equals(markO,LanguagePrimitives.GenericEqualityComparer)) {
+      if(current.Equals(Mark.O,LanguagePrimitives.GenericEqualityComparer)) {
         next = Mark.X;
       } else {
         next = Mark.O;
